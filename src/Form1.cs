@@ -77,7 +77,7 @@ namespace AlriNor
    // The first read uses the bare file name, which resolves against the startup folder set above.
    // After that the absolute path is kept, so later reloads do not depend on the current
    // directory.
-   plikSprawdzarek=Application.StartupPath+"\\alrinor.txt";
+   plikSprawdzarek=Application.StartupPath+Path.DirectorySeparatorChar+"alrinor.txt";
   }
 
   private void zapiszLog(string s)

@@ -158,7 +158,7 @@ namespace AlriNor
 
             {"aboutDialogTitle",new List<string>{ "O programie","About" }},
             {"toolTipTxt",new List<string>{ "Sprawdzarka AlriNor","Alrinor Price Checker"}},
-            {"version",new List<string>{ "Wersja ","Version" }},
+            {"version",new List<string>{ "Wersja ","Version " }},
             {"mailtoLink",new List<string>{ "Program do obsługi sprawdzarek AlriNor<help@checkers.example>?subject=Program do sprawdzarek AlriNor wersja ","AlriNor Price Checker connection prorgam<help@checkers.example>?subject=AlriNor Price Checker version "}},
 
             {"checkerSettingsDialogTitle",new List<string>{ "Ustawienia sprawdzarek","Checkers' settings" }},

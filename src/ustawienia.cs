@@ -930,7 +930,7 @@ namespace AlriNor
         /// </summary>
         private string nazwa(int x)
         {
-            if (Texts.language == Language.POLISH)
+            if (Texts.language == Texts.polish)
             {
                 byte xx = (byte)(x % 100);
                 if (xx >= 5 && xx <= 19)
