@@ -733,9 +733,9 @@ namespace AlriNor
      foreach(var katalog in katalogi)
      {
       String nazwa=katalog;
-      if(katalog.LastIndexOf('\\')>0)
+      if(katalog.LastIndexOf(Path.DirectorySeparatorChar)>0)
       {
-       nazwa=katalog.Substring(katalog.LastIndexOf('\\')+1);
+       nazwa=katalog.Substring(katalog.LastIndexOf(Path.DirectorySeparatorChar)+1);
       }
       // Each subfolder is created remotely and entered before recursing. The recursive call climbs
       // back out with "..".
@@ -753,9 +753,9 @@ namespace AlriNor
       if(pliki)
       {
        String nazwakat=plik;
-       if(nazwakat.LastIndexOf('\\')>0)
+       if(nazwakat.LastIndexOf(Path.DirectorySeparatorChar)>0)
        {
-        nazwakat=nazwakat.Substring(nazwakat.LastIndexOf('\\')+1).ToLower();
+        nazwakat=nazwakat.Substring(nazwakat.LastIndexOf(Path.DirectorySeparatorChar)+1).ToLower();
        }
        if(plikiDozapisu.IndexOf(nazwakat)<0)
        {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -31,7 +33,10 @@ namespace AlriNor.Tests
 
 		public static T Pole<T>(object o, string nazwa)
 		{
-			return (T) o.GetType().GetField(nazwa, BindingFlags.NonPublic|BindingFlags.Public|BindingFlags.Instance).GetValue(o);
+			var typ=o.GetType();
+			while(typ.GetField(nazwa, BindingFlags.NonPublic|BindingFlags.Public|BindingFlags.Instance)==null)
+				typ=typ.BaseType;
+			return (T) typ.GetField(nazwa, BindingFlags.NonPublic|BindingFlags.Public|BindingFlags.Instance).GetValue(o);
 		}
 
 		public static void Kliknij(object o, string nazwa)
@@ -85,9 +90,57 @@ namespace AlriNor.Tests
 			return Pole<DataGridView>(okno, nazwa);
 		}
 
-		public static string Status(Form1 okno, int wiersz)
+		public static string Status(Form okno, int wiersz, string nazwa="lista")
 		{
-			return Lista(okno).Rows[wiersz].Cells[2].ToolTipText;
+			return Lista(okno, nazwa).Rows[wiersz].Cells[2].ToolTipText;
+		}
+
+		/// <summary>Types a path into the file dialog and presses its Open button.</summary>
+		public static void WybierzPlik(FileDialog dialog, string sciezka)
+		{
+			Pole<ComboBox>(dialog, "fileNameComboBox").Text=sciezka;
+			Pole<Button>(dialog, "openSaveButton").PerformClick();
+		}
+	}
+
+	/// <summary>
+	/// The price-checker stand-in (stubs/sprawdzarka.py) on loopback, serving a fresh folder whose
+	/// checker_ftp/ is Ftp; it is stopped and the folder removed on Dispose.
+	/// </summary>
+	class Stub : IDisposable
+	{
+		public readonly string Folder=Path.Combine(Path.GetTempPath(), "sprawdzarka-"+Guid.NewGuid().ToString("N"));
+		private readonly Process proces;
+
+		public Stub(params string[] sprawdzarki)
+		{
+			var katalog=Path.GetDirectoryName(new Uri(typeof(Stub).Assembly.CodeBase).LocalPath);
+			while(!File.Exists(Path.Combine(katalog, "stubs", "sprawdzarka.py")))
+				katalog=Path.GetDirectoryName(katalog);
+			proces=Process.Start(new ProcessStartInfo("/usr/bin/python3",
+				"\""+Path.Combine(katalog, "stubs", "sprawdzarka.py")+"\" \""+Folder+"\" "+string.Join(" ", sprawdzarki)) { UseShellExecute=false });
+			for(int i=0; ; i++)
+			{
+				try
+				{
+					using(new TcpClient("127.0.0.1", 21))
+						break;
+				}
+				catch(SocketException)
+				{
+					Assert.True(i<100, "the stand-in did not start");
+					Thread.Sleep(100);
+				}
+			}
+		}
+
+		public string Ftp { get { return Path.Combine(Folder, "checker_ftp"); } }
+
+		public void Dispose()
+		{
+			proces.Kill();
+			proces.WaitForExit();
+			Directory.Delete(Folder, true);
 		}
 	}
 
@@ -102,6 +155,7 @@ namespace AlriNor.Tests
 		private readonly List<KeyValuePair<Func<Form, bool>, Action<Form>>> kroki=new List<KeyValuePair<Func<Form, bool>, Action<Form>>>();
 		private readonly DateTime koniec;
 		private int krok;
+		private Exception blad;
 		private readonly HashSet<Form> widziane=new HashSet<Form>();
 		public readonly List<string> Komunikaty=new List<string>();
 
@@ -135,15 +189,18 @@ namespace AlriNor.Tests
 			return (string) f.GetType().GetField("msgbox_text", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(f);
 		}
 
+		/// <summary>The last modal form open, else the last window shown (the main window).</summary>
 		private Form naWierzchu()
 		{
-			Form wynik=null;
+			Form modalny=null, okno=null;
 			foreach(Form f in Application.OpenForms)
 			{
 				if(f.Visible&&f.Modal)
-					wynik=f;
+					modalny=f;
+				else if(f.Visible)
+					okno=f;
 			}
-			return wynik;
+			return modalny ?? okno;
 		}
 
 		private void tik(object sender, EventArgs e)
@@ -167,7 +224,19 @@ namespace AlriNor.Tests
 			if(krok<kroki.Count&&kroki[krok].Key(f))
 			{
 				var akcja=kroki[krok++].Value;
-				akcja(f);
+				// Run from the message loop, not inside the tick: the timer does not tick again
+				// while its handler runs, and the action may open another modal form.
+				f.BeginInvoke((Action) (() =>
+				{
+					try
+					{
+						akcja(f);
+					}
+					catch(Exception blad)
+					{
+						this.blad=blad;
+					}
+				}));
 			}
 		}
 
@@ -175,6 +244,8 @@ namespace AlriNor.Tests
 		{
 			zegar.Stop();
 			zegar.Dispose();
+			if(blad!=null)
+				throw new Exception("a step failed: "+blad.Message, blad);
 		}
 	}
 }
