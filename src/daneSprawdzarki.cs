@@ -79,10 +79,8 @@ namespace AlriNor
 			{ShowError(Texts.getValue("eClassIP"));tIP.Focus();return;}
 			if ((tib & 224)==224)
 			{ShowError(Texts.getValue("dClassIP"));tIP.Focus();return;}
-			// The private ranges are compared as text, and the zero-padded checker groups such as
-			// "010" never equal the unpadded local groups such as "10", so these comparisons are
-			// based on the exact strings.
-			if (sl[0]=="10" && sl[0]!=tb[0])
+			// The checker groups are zero-padded ("010"), so the 10.x range is compared as a number.
+			if (sl[0]=="10" && tib!=10)
 			{alert=true;}
 			if (sl[0]=="172")
 			{

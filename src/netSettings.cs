@@ -123,7 +123,7 @@ namespace AlriNor
 			{   ShowError(Texts.getValue("wrongValue")+s);
 				x=-1;return;
 			}
-			if (sl[0]=="10" && sl[0]!=tb[0])
+			if (sl[0]=="10" && tib!=10)
 			{x=0;return;}
 			if (sl[0]=="172")
 			{

@@ -52,7 +52,8 @@ namespace AlriNor
 
         const int P_NUMER_PORTU = 1390;
         const int ILOSC_PROB    = 100;
-        const string B_ADRES = "255.255.255.255";
+        // ALRINOR_BROADCAST points the search at another address, such as this machine's.
+        static readonly string B_ADRES = Environment.GetEnvironmentVariable("ALRINOR_BROADCAST") ?? "255.255.255.255";
         const int B_PORT = 65535;
 
         #endregion Stale
@@ -307,7 +308,7 @@ namespace AlriNor
             pAnuluj.Text = Texts.getValue("cancelButton");
             listaSprawdzarek.Columns[KOLUMNA_IP].HeaderText = Texts.getValue("checkerIPColumn");
             listaSprawdzarek.Columns[KOLUMNA_OPIS].HeaderText = Texts.getValue("descriptionColumn");
-            listaSprawdzarek.Columns[KOLUMNA_STATUS].HeaderText = Texts.getValue("statsDataColumn");
+            listaSprawdzarek.Columns[KOLUMNA_STATUS].HeaderText = Texts.getValue("statusColumn");
             listaSprawdzarek.Columns[KOLUMNA_DANE_S].HeaderText = Texts.getValue("statsDataColumn");
             listaSprawdzarek.Columns[KOLUMNA_MACADRES].HeaderText = Texts.getValue("macAddressColumn");
             

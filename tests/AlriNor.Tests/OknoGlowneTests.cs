@@ -14,6 +14,12 @@ namespace AlriNor.Tests
 	[CollectionDefinition("okno")]
 	public class Okno : ICollectionFixture<Okno>, IDisposable
 	{
+		public Okno()
+		{
+			// The checker search goes to the stand-in on this machine, never to the network.
+			Environment.SetEnvironmentVariable("ALRINOR_BROADCAST", "127.0.0.1");
+		}
+
 		public void Dispose()
 		{
 			File.Delete(Path.Combine(Katalog, "alrinor.txt"));

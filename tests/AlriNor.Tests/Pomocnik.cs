@@ -171,7 +171,13 @@ namespace AlriNor.Tests
 
 		public Odpowiedzi Gdy<T>(Action<T> akcja) where T : Form
 		{
-			kroki.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f is T, f => akcja((T) f)));
+			return Gdy<T>(f => true, akcja);
+		}
+
+		/// <summary>A form of type T on top for which warunek holds.</summary>
+		public Odpowiedzi Gdy<T>(Func<T, bool> warunek, Action<T> akcja) where T : Form
+		{
+			kroki.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f is T&&warunek((T) f), f => akcja((T) f)));
 			return this;
 		}
 
