@@ -42,14 +42,32 @@ namespace AlriNor.Tests
 			};
 		}
 
-		/// <summary>Opens Program → Ustawienia sprawdzarek and runs the steps until it closes.</summary>
-		private static Odpowiedzi otworzUstawienia(Form1 okno, Odpowiedzi odp)
+		private static void wpiszOpis(ustawienia u, string opis)
 		{
-			using(odp)
+			lista(u).CurrentCell=lista(u).Rows[0].Cells[1];
+			lista(u).BeginEdit(true);
+			lista(u).EditingControl.Text=opis;
+			lista(u).EndEdit();
+		}
+
+		/// <summary>
+		/// Opens the main window, then Program → Ustawienia sprawdzarek, answers it with the steps
+		/// until it closes, and hands the main window to potem before closing it.
+		/// </summary>
+		private static Odpowiedzi wUstawieniach(Func<Odpowiedzi> kroki, Action<Form1> potem=null)
+		{
+			Odpowiedzi odp=null;
+			NaWatkuUI(() =>
 			{
-				Kliknij(okno, "ustawieniaToolStripMenuItem");
-				Assert.True(odp.Wykonane);
-			}
+				var okno=OtworzOkno();
+				using(odp=kroki())
+				{
+					Kliknij(okno, "ustawieniaToolStripMenuItem");
+					Assert.True(odp.Wykonane);
+				}
+				potem?.Invoke(okno);
+				okno.Close();
+			});
 			return odp;
 		}
 
@@ -57,21 +75,16 @@ namespace AlriNor.Tests
 		public void OK_zapisuje_liste_pytajac_raz_o_powtorzony_IP_i_okno_glowne_ja_wczytuje()
 		{
 			ZapiszListe(Wiersz("SPR", "127.000.000.003", "CC", "c"), Wiersz("SPR", "127.000.000.003", "AA", "a"), Wiersz("SPR", "127.000.000.003", "BB", "b"));
-			NaWatkuUI(() =>
-			{
-				var okno=OtworzOkno();
-				var odp=otworzUstawienia(okno, new Odpowiedzi()
-					.Gdy<ustawienia>(u =>
-					{
-						Assert.Equal(3, lista(u).RowCount);
-						Assert.Equal("Status", lista(u).Columns[2].HeaderText);
-						Kliknij(u, "pOK");
-					})
-					.Komunikat(Texts.getValue("manyCheckersError"), DialogResult.Yes));
-				Assert.Single(odp.Komunikaty);
-				Assert.Equal(3, Lista(okno).RowCount);
-				okno.Close();
-			});
+			var odp=wUstawieniach(() => new Odpowiedzi()
+				.Gdy<ustawienia>(u =>
+				{
+					Assert.Equal(3, lista(u).RowCount);
+					Assert.Equal("Status", lista(u).Columns[2].HeaderText);
+					Kliknij(u, "pOK");
+				})
+				.Komunikat(Texts.getValue("manyCheckersError"), DialogResult.Yes),
+				okno => Assert.Equal(3, Lista(okno).RowCount));
+			Assert.Single(odp.Komunikaty);
 			var linie=plikListy();
 			Assert.Equal(3, linie.Length);
 			Assert.All(linie, l => Assert.Equal(9, l.Length));
@@ -84,22 +97,14 @@ namespace AlriNor.Tests
 		{
 			ZapiszListe(Wiersz("SPR", "127.000.000.003", "AA", "a"), Wiersz("SPR", "127.000.000.003", "BB", "b"));
 			var przed=File.ReadAllText(Path.Combine(Katalog, "alrinor.txt"));
-			NaWatkuUI(() =>
-			{
-				var okno=OtworzOkno();
-				otworzUstawienia(okno, new Odpowiedzi()
-					.Gdy<ustawienia>(u =>
-					{
-						lista(u).CurrentCell=lista(u).Rows[0].Cells[1];
-						lista(u).BeginEdit(true);
-						lista(u).EditingControl.Text="zmieniony";
-						lista(u).EndEdit();
-						Kliknij(u, "pOK");
-					})
-					.Komunikat(Texts.getValue("manyCheckersError"), DialogResult.No)
-					.Gdy<ustawienia>(u => Kliknij(u, "pAnuluj")));
-				okno.Close();
-			});
+			wUstawieniach(() => new Odpowiedzi()
+				.Gdy<ustawienia>(u =>
+				{
+					wpiszOpis(u, "zmieniony");
+					Kliknij(u, "pOK");
+				})
+				.Komunikat(Texts.getValue("manyCheckersError"), DialogResult.No)
+				.Gdy<ustawienia>(u => Kliknij(u, "pAnuluj")));
 			Assert.Equal(przed, File.ReadAllText(Path.Combine(Katalog, "alrinor.txt")));
 		}
 
@@ -107,19 +112,11 @@ namespace AlriNor.Tests
 		public void Opis_wpisany_w_tabeli_zostaje_zapisany()
 		{
 			ZapiszListe(Wiersz("SPR", "127.000.000.003", "AA", "a"));
-			NaWatkuUI(() =>
+			wUstawieniach(() => new Odpowiedzi().Gdy<ustawienia>(u =>
 			{
-				var okno=OtworzOkno();
-				otworzUstawienia(okno, new Odpowiedzi().Gdy<ustawienia>(u =>
-				{
-					lista(u).CurrentCell=lista(u).Rows[0].Cells[1];
-					lista(u).BeginEdit(true);
-					lista(u).EditingControl.Text="kasa 2";
-					lista(u).EndEdit();
-					Kliknij(u, "pOK");
-				}));
-				okno.Close();
-			});
+				wpiszOpis(u, "kasa 2");
+				Kliknij(u, "pOK");
+			}));
 			Assert.Equal("kasa 2", plikListy()[0][5]);
 		}
 
@@ -129,16 +126,11 @@ namespace AlriNor.Tests
 			ZapiszListe();
 			using(new Stub(SPRAWDZARKA))
 			{
-				NaWatkuUI(() =>
-				{
-					var okno=OtworzOkno();
-					otworzUstawienia(okno, new Odpowiedzi()
-						.Gdy<ustawienia>(u => Kliknij(u, "pDodaj"))
-						.Gdy(wpisz("127.000.000.001", "kasa"))
-						.Gdy<ustawienia>(u => gotowe(u)&&lista(u).RowCount==1, u => Kliknij(u, "pOK")));
-					Assert.Equal("SPR", Lista(okno).Rows[0].Cells[0].Value);
-					okno.Close();
-				});
+				wUstawieniach(() => new Odpowiedzi()
+					.Gdy<ustawienia>(u => Kliknij(u, "pDodaj"))
+					.Gdy(wpisz("127.000.000.001", "kasa"))
+					.Gdy<ustawienia>(u => gotowe(u)&&lista(u).RowCount==1, u => Kliknij(u, "pOK")),
+					okno => Assert.Equal("SPR", Lista(okno).Rows[0].Cells[0].Value));
 			}
 			Assert.Equal(new[] { "SPR", "127.000.000.001", "00:11:22:33:44:55", "admin", HASLO, "kasa", "127.000.000.001", "127.000.000.254", "255.000.000.000" },
 				plikListy()[0]);
@@ -150,23 +142,17 @@ namespace AlriNor.Tests
 			ZapiszListe();
 			using(new Stub(SPRAWDZARKA))
 			{
-				NaWatkuUI(() =>
-				{
-					var okno=OtworzOkno();
-					otworzUstawienia(okno, new Odpowiedzi()
-						.Gdy<ustawienia>(u => Kliknij(u, "pDodaj"))
-						.Gdy(wpisz("000.000.000.001")).Komunikat(Texts.getValue("wrongAddress"))
-						.Gdy(wpisz("127.256.000.001")).Komunikat(Texts.getValue("wrongValue")+"256")
-						.Gdy(wpisz("224.000.000.001")).Komunikat(Texts.getValue("dClassIP"))
-						.Gdy(wpisz("240.000.000.001")).Komunikat(Texts.getValue("eClassIP"))
-						.Gdy(wpisz("127.000.000.009")).Komunikat(Texts.getValue("pcNotAnsweredError"))
-						.Gdy<ustawienia>(u => Kliknij(u, "pOK")));
-					Assert.Equal("???", Lista(okno).Rows[0].Cells[0].Value);
-					okno.Close();
-				});
+				wUstawieniach(() => new Odpowiedzi()
+					.Gdy<ustawienia>(u => Kliknij(u, "pDodaj"))
+					.Gdy(wpisz("000.000.000.001")).Komunikat(Texts.getValue("wrongAddress"))
+					.Gdy(wpisz("127.256.000.001")).Komunikat(Texts.getValue("wrongValue")+"256")
+					.Gdy(wpisz("224.000.000.001")).Komunikat(Texts.getValue("dClassIP"))
+					.Gdy(wpisz("240.000.000.001")).Komunikat(Texts.getValue("eClassIP"))
+					.Gdy(wpisz("127.000.000.009")).Komunikat(Texts.getValue("pcNotAnsweredError"))
+					.Gdy<ustawienia>(u => Kliknij(u, "pOK")),
+					okno => Assert.Equal("???", Lista(okno).Rows[0].Cells[0].Value));
 			}
-			var linia=plikListy().Single();
-			Assert.Equal(new[] { "???", "127.000.000.009", "" }, linia.Take(3));
+			Assert.Equal(new[] { "???", "127.000.000.009", "" }, plikListy().Single().Take(3));
 		}
 
 		[Fact]
@@ -174,22 +160,17 @@ namespace AlriNor.Tests
 		{
 			ZapiszListe();
 			string tekst=null;
-			NaWatkuUI(() =>
-			{
-				var okno=OtworzOkno();
-				otworzUstawienia(okno, new Odpowiedzi()
-					.Gdy<ustawienia>(u => Kliknij(u, "pDodaj"))
-					.Gdy<daneSprawdzarki>(d =>
-					{
-						var ip=Pole<poleIP>(d, "tIP");
-						foreach(var k in new[] { Keys.D1, Keys.D9, Keys.D2, Keys.Back, Keys.OemPeriod, Keys.NumPad7, Keys.Decimal, Keys.D1 })
-							Klawisz(ip, "OnKeyDown", k);
-						tekst=ip.Text;
-						Kliknij(d, "pAnuluj");
-					})
-					.Gdy<ustawienia>(u => Kliknij(u, "pAnuluj")));
-				okno.Close();
-			});
+			wUstawieniach(() => new Odpowiedzi()
+				.Gdy<ustawienia>(u => Kliknij(u, "pDodaj"))
+				.Gdy<daneSprawdzarki>(d =>
+				{
+					var ip=Pole<poleIP>(d, "tIP");
+					foreach(var k in new[] { Keys.D1, Keys.D9, Keys.D2, Keys.Back, Keys.OemPeriod, Keys.NumPad7, Keys.Decimal, Keys.D1 })
+						Klawisz(ip, "OnKeyDown", k);
+					tekst=ip.Text;
+					Kliknij(d, "pAnuluj");
+				})
+				.Gdy<ustawienia>(u => Kliknij(u, "pAnuluj")));
 			Assert.Equal("019.007.100.000", tekst);
 		}
 
@@ -199,14 +180,9 @@ namespace AlriNor.Tests
 			ZapiszListe(Wiersz("SPR", "127.000.000.005", "00:11:22:33:44:55", "stara"), Wiersz("SPR", "127.000.000.006", "FF", "zniknie"));
 			using(new Stub(SPRAWDZARKA, "66:77:88:99:AA:BB,127.000.000.002"))
 			{
-				NaWatkuUI(() =>
-				{
-					var okno=OtworzOkno();
-					otworzUstawienia(okno, new Odpowiedzi()
-						.Gdy<ustawienia>(u => Kliknij(u, "pWykryj"))
-						.Gdy<ustawienia>(u => gotowe(u)&&lista(u).RowCount==2, u => Kliknij(u, "pOK")));
-					okno.Close();
-				});
+				wUstawieniach(() => new Odpowiedzi()
+					.Gdy<ustawienia>(u => Kliknij(u, "pWykryj"))
+					.Gdy<ustawienia>(u => gotowe(u)&&lista(u).RowCount==2, u => Kliknij(u, "pOK")));
 			}
 			var linie=plikListy();
 			Assert.Equal(new[] { "127.000.000.001", "127.000.000.002" }, linie.Select(l => l[1]));
@@ -220,15 +196,10 @@ namespace AlriNor.Tests
 			ZapiszListe(Wiersz("SPR", "127.000.000.005", "AA", "a"));
 			using(new Stub())
 			{
-				NaWatkuUI(() =>
-				{
-					var okno=OtworzOkno();
-					otworzUstawienia(okno, new Odpowiedzi()
-						.Gdy<ustawienia>(u => Kliknij(u, "pWykryj"))
-						.Komunikat(Texts.getValue("noPCFoundError"))
-						.Gdy<ustawienia>(u => gotowe(u), u => Kliknij(u, "pAnuluj")));
-					okno.Close();
-				});
+				wUstawieniach(() => new Odpowiedzi()
+					.Gdy<ustawienia>(u => Kliknij(u, "pWykryj"))
+					.Komunikat(Texts.getValue("noPCFoundError"))
+					.Gdy<ustawienia>(u => gotowe(u), u => Kliknij(u, "pAnuluj")));
 			}
 		}
 
@@ -236,25 +207,20 @@ namespace AlriNor.Tests
 		public void Usuniecie_sprawdzarki_po_pytaniu()
 		{
 			ZapiszListe(Wiersz("SPR", "127.000.000.003", "AA", "a"), Wiersz("SPR", "127.000.000.004", "BB", "b"));
-			NaWatkuUI(() =>
-			{
-				var okno=OtworzOkno();
-				otworzUstawienia(okno, new Odpowiedzi()
-					.Gdy<ustawienia>(u =>
-					{
-						lista(u).CurrentCell=lista(u).Rows[1].Cells[0];
-						Kliknij(u, "pUsun");
-					})
-					.Komunikat("127.000.000.004", DialogResult.No)
-					.Gdy<ustawienia>(u =>
-					{
-						Assert.Equal(2, lista(u).RowCount);
-						Kliknij(u, "pUsun");
-					})
-					.Komunikat(Texts.getValue("foundWithThisIP"), DialogResult.Yes)
-					.Gdy<ustawienia>(u => Kliknij(u, "pOK")));
-				okno.Close();
-			});
+			wUstawieniach(() => new Odpowiedzi()
+				.Gdy<ustawienia>(u =>
+				{
+					lista(u).CurrentCell=lista(u).Rows[1].Cells[0];
+					Kliknij(u, "pUsun");
+				})
+				.Komunikat("127.000.000.004", DialogResult.No)
+				.Gdy<ustawienia>(u =>
+				{
+					Assert.Equal(2, lista(u).RowCount);
+					Kliknij(u, "pUsun");
+				})
+				.Komunikat(Texts.getValue("foundWithThisIP"), DialogResult.Yes)
+				.Gdy<ustawienia>(u => Kliknij(u, "pOK")));
 			Assert.Equal("AA", plikListy().Single()[2]);
 		}
 
@@ -262,26 +228,21 @@ namespace AlriNor.Tests
 		public void Ustawienia_logowania_wymagaja_loginu_i_hasla()
 		{
 			ZapiszListe(Wiersz("SPR", "127.000.000.003", "AA", "a"));
-			NaWatkuUI(() =>
+			Action<LoginForm> wpiszLogin(string login, string haslo)
 			{
-				var okno=OtworzOkno();
-				Action<LoginForm> wpiszLogin(string login, string haslo)
+				return l =>
 				{
-					return l =>
-					{
-						Pole<TextBox>(l, "tLogin").Text=login;
-						Pole<TextBox>(l, "tHaslo").Text=haslo;
-						Kliknij(l, "pOK");
-					};
-				}
-				otworzUstawienia(okno, new Odpowiedzi()
-					.Gdy<ustawienia>(u => Kliknij(u, "pUstawienia"))
-					.Gdy(wpiszLogin("", "x")).Komunikat(Texts.getValue("enterLogin"))
-					.Gdy(wpiszLogin("serwis", "")).Komunikat(Texts.getValue("enterPass"))
-					.Gdy(wpiszLogin("serwis", "tajne"))
-					.Gdy<ustawienia>(u => Kliknij(u, "pOK")));
-				okno.Close();
-			});
+					Pole<TextBox>(l, "tLogin").Text=login;
+					Pole<TextBox>(l, "tHaslo").Text=haslo;
+					Kliknij(l, "pOK");
+				};
+			}
+			wUstawieniach(() => new Odpowiedzi()
+				.Gdy<ustawienia>(u => Kliknij(u, "pUstawienia"))
+				.Gdy(wpiszLogin("", "x")).Komunikat(Texts.getValue("enterLogin"))
+				.Gdy(wpiszLogin("serwis", "")).Komunikat(Texts.getValue("enterPass"))
+				.Gdy(wpiszLogin("serwis", "tajne"))
+				.Gdy<ustawienia>(u => Kliknij(u, "pOK")));
 			Assert.Equal(new[] { "serwis", "tajne" }, plikListy()[0].Skip(3).Take(2));
 		}
 
@@ -289,43 +250,38 @@ namespace AlriNor.Tests
 		public void Ustawienia_sieciowe_wysylane_po_MAC_a_wpis_bez_MAC_odrzucony()
 		{
 			ZapiszListe(Wiersz("SPR", "127.000.000.001", "00:11:22:33:44:55", "a"), Wiersz("???", "127.000.000.009", "", "b"));
+			TimeSpan czas=TimeSpan.Zero;
+			Action<netSettings> zapisz=n =>
+			{
+				Pole<poleIP>(n, "tIPSprawdzarki").Text="127.000.000.002";
+				Pole<poleIP>(n, "tIPbramki").Text="127.000.000.253";
+				Pole<poleIP>(n, "tIPserwera").Text="127.000.000.001";
+				Pole<poleIP>(n, "tMaska").Text="255.255.000.000";
+				Kliknij(n, "pZapisz");
+			};
 			using(new Stub(SPRAWDZARKA))
 			{
-				NaWatkuUI(() =>
-				{
-					var okno=OtworzOkno();
-					TimeSpan czas=TimeSpan.Zero;
-					Action<netSettings> zapisz=n =>
+				wUstawieniach(() => new Odpowiedzi()
+					.Gdy<ustawienia>(u =>
 					{
-						Pole<poleIP>(n, "tIPSprawdzarki").Text="127.000.000.002";
-						Pole<poleIP>(n, "tIPbramki").Text="127.000.000.253";
-						Pole<poleIP>(n, "tIPserwera").Text="127.000.000.001";
-						Pole<poleIP>(n, "tMaska").Text="255.255.000.000";
-						Kliknij(n, "pZapisz");
-					};
-					otworzUstawienia(okno, new Odpowiedzi()
-						.Gdy<ustawienia>(u =>
-						{
-							lista(u).CurrentCell=lista(u).Rows[0].Cells[0];
-							var zegar=Stopwatch.StartNew();
-							Kliknij(u, "pUstawieniaSieciowe");
-							czas=zegar.Elapsed;
-						})
-						.Gdy(zapisz)
-						.Gdy<ustawienia>(u => gotowe(u), u =>
-						{
-							lista(u).CurrentCell=lista(u).Rows[1].Cells[0];
-							Kliknij(u, "pUstawieniaSieciowe");
-						})
-						.Gdy(zapisz)
-						.Komunikat(Texts.getValue("pcNotDiscoveredError"))
-						.Gdy<ustawienia>(u => Kliknij(u, "pOK")));
-					// The checker's answer from its new IP ends the wait at once; without it the
-					// dialog waits its full 3 + 5 seconds.
-					Assert.InRange(czas.TotalSeconds, 3, 6);
-					okno.Close();
-				});
+						lista(u).CurrentCell=lista(u).Rows[0].Cells[0];
+						var zegar=Stopwatch.StartNew();
+						Kliknij(u, "pUstawieniaSieciowe");
+						czas=zegar.Elapsed;
+					})
+					.Gdy(zapisz)
+					.Gdy<ustawienia>(u => gotowe(u), u =>
+					{
+						lista(u).CurrentCell=lista(u).Rows[1].Cells[0];
+						Kliknij(u, "pUstawieniaSieciowe");
+					})
+					.Gdy(zapisz)
+					.Komunikat(Texts.getValue("pcNotDiscoveredError"))
+					.Gdy<ustawienia>(u => Kliknij(u, "pOK")));
 			}
+			// The checker's answer from its new IP ends the wait at once; without it the dialog
+			// waits its full 3 + 5 seconds.
+			Assert.InRange(czas.TotalSeconds, 3, 6);
 			var linia=plikListy().Single(l => l[2]=="00:11:22:33:44:55");
 			Assert.Equal(new[] { "127.000.000.002", "00:11:22:33:44:55" }, linia.Skip(1).Take(2));
 			Assert.Equal(new[] { "127.000.000.001", "127.000.000.253", "255.255.000.000" }, linia.Skip(6));
