@@ -90,9 +90,9 @@ namespace AlriNor.Tests
 			return Pole<DataGridView>(okno, nazwa);
 		}
 
-		public static string Status(Form okno, int wiersz, string nazwa="lista")
+		public static string Status(Form1 okno, int wiersz)
 		{
-			return Lista(okno, nazwa).Rows[wiersz].Cells[2].ToolTipText;
+			return Lista(okno).Rows[wiersz].Cells[2].ToolTipText;
 		}
 
 		/// <summary>Types a path into the file dialog and presses its Open button.</summary>
