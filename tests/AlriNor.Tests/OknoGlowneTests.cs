@@ -23,11 +23,7 @@ namespace AlriNor.Tests
 		public void Dispose()
 		{
 			File.Delete(Path.Combine(Katalog, "alrinor.txt"));
-			foreach(var katalog in new[] { "ADS", "ADS_WAV", "CONFIG", "SKINS", "BASE_OFFLINE", "127.000.000.001", "127.000.000.002" })
-			{
-				if(Directory.Exists(Path.Combine(Katalog, katalog)))
-					Directory.Delete(Path.Combine(Katalog, katalog), true);
-			}
+			UsunKatalogi();
 		}
 	}
 

@@ -31,6 +31,16 @@ namespace AlriNor.Tests
 			File.WriteAllText(Path.Combine(Katalog, "alrinor.txt"), string.Join("\n", wiersze)+"\n");
 		}
 
+		/// <summary>Removes the data folders and download folders the program made beside the exe.</summary>
+		public static void UsunKatalogi()
+		{
+			foreach(var katalog in new[] { "ADS", "ADS_WAV", "CONFIG", "SKINS", "BASE_OFFLINE", "127.000.000.001", "127.000.000.002" })
+			{
+				if(Directory.Exists(Path.Combine(Katalog, katalog)))
+					Directory.Delete(Path.Combine(Katalog, katalog), true);
+			}
+		}
+
 		public static T Pole<T>(object o, string nazwa)
 		{
 			var typ=o.GetType();

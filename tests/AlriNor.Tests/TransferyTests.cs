@@ -13,15 +13,6 @@ namespace AlriNor.Tests
 	{
 		private static readonly byte[] dane=Enumerable.Range(0, 300).Select(i => (byte) i).ToArray();
 
-		private static void wyczyscKatalogi()
-		{
-			foreach(var katalog in new[] { "ADS", "ADS_WAV", "CONFIG", "SKINS", "BASE_OFFLINE", "127.000.000.001", "127.000.000.002" })
-			{
-				if(Directory.Exists(Path.Combine(Katalog, katalog)))
-					Directory.Delete(Path.Combine(Katalog, katalog), true);
-			}
-		}
-
 		private static void plik(string sciezka, byte[] zawartosc)
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(sciezka));
@@ -41,7 +32,7 @@ namespace AlriNor.Tests
 		[Fact]
 		public void Pobranie_statystyk_z_zaznaczonej_sprawdzarki()
 		{
-			wyczyscKatalogi();
+			UsunKatalogi();
 			using(var stub=new Stub())
 			{
 				File.WriteAllBytes(Path.Combine(stub.Ftp, "stats.txt"), dane);
@@ -63,7 +54,7 @@ namespace AlriNor.Tests
 		[Fact]
 		public void Pobranie_statystyk_bledy()
 		{
-			wyczyscKatalogi();
+			UsunKatalogi();
 			using(var stub=new Stub())
 			{
 				File.WriteAllBytes(Path.Combine(stub.Ftp, "stats.txt"), dane);
@@ -91,7 +82,7 @@ namespace AlriNor.Tests
 		[Fact]
 		public void Przeslanie_danych_wybranych_katalogow()
 		{
-			wyczyscKatalogi();
+			UsunKatalogi();
 			plik(Path.Combine(Katalog, "ADS", "a.bmp"), dane);
 			plik(Path.Combine(Katalog, "ADS", "sub", "b.bmp"), dane);
 			plik(Path.Combine(Katalog, "SKINS", "s.xml"), dane);
@@ -122,7 +113,7 @@ namespace AlriNor.Tests
 		[Fact]
 		public void Przerwanie_wysylki_i_wyjscie_odmowione_w_trakcie()
 		{
-			wyczyscKatalogi();
+			UsunKatalogi();
 			for(int i=0; i<400; i++)
 				plik(Path.Combine(Katalog, "SKINS", "s"+i+".xml"), dane);
 			plik(Path.Combine(Katalog, "BASE_OFFLINE", "towary.txt"), dane);
