@@ -295,6 +295,18 @@ namespace AlriNor
    return b;
   }
 
+  private void ustawStatus(int status, int numerWiersza)
+  {
+   // Worker threads set the status through here, so the grid is changed on the thread that owns it.
+   if(lista.InvokeRequired)
+   {
+    lista.Invoke(new Action<int, int>(ustawStatus), status, numerWiersza);
+   } else
+   {
+    lista.Rows[numerWiersza].Cells[KOLUMNA_STATUS].Value=statusSpr(status, numerWiersza);
+   }
+  }
+
   private void oProgramieToolStripMenuItem_Click(object sender, EventArgs e)
   {
    var oProg=new oProgramie();
@@ -428,7 +440,7 @@ namespace AlriNor
     }
     try
     {
-     lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_LACZENIE, index);
+     ustawStatus(STATUS_LACZENIE, index);
      zapiszLog(Texts.getValue("loggingTo")+dest);
      ftp[index].Connect(
       sprawdzarki[index].IP,
@@ -439,11 +451,11 @@ namespace AlriNor
     catch(Exception e)
     {
      zapiszLog(Texts.getValue("errorLoggingTo")+dest+" ("+e.Message+")");
-     lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_BLAD, index);
+     ustawStatus(STATUS_BLAD, index);
      return;
     }
     zapiszLog(Texts.getValue("loggedTo")+dest);
-    lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_DOWNLOAD, index);
+    ustawStatus(STATUS_DOWNLOAD, index);
     zapiszLog(Texts.getValue("readingFiles")+dest);
     try
     {
@@ -456,7 +468,7 @@ namespace AlriNor
        // Abort is checked only between files, so a download already running is finished first.
        if(przerwijOdczyt)
        {
-        lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_BLAD, index);
+        ustawStatus(STATUS_BLAD, index);
         return;
        }
        try
@@ -484,7 +496,7 @@ namespace AlriNor
      catch(Exception e)
      {
       zapiszLog(Texts.getValue("ERROR")+e.Message);
-      lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_BLAD, index);
+      ustawStatus(STATUS_BLAD, index);
       return;
      }
     }
@@ -496,7 +508,7 @@ namespace AlriNor
      ftp[index].Rozlacz();
     }
     // OK is reached only when no inner block returned early.
-    lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_OK, index);
+    ustawStatus(STATUS_OK, index);
    }
    finally
    {
@@ -738,9 +750,13 @@ namespace AlriNor
        nazwa=katalog.Substring(katalog.LastIndexOf(Path.DirectorySeparatorChar)+1);
       }
       // Each subfolder is created remotely and entered before recursing. The recursive call climbs
-      // back out with "..".
+      // back out with "..", except after a failed file or an abort, where this level stops too.
       stworzKatalog(server, nazwa, numerWatku);
       uploadKatalogu(server, katalog, numerWatku);
+      if(bledy[numerWatku]||przerwijOdczyt)
+      {
+       return;
+      }
      }
     }
    }
@@ -772,7 +788,7 @@ namespace AlriNor
       {
        zapiszLog(Texts.getValue("errorWritingFile")+plik+Texts.getValue("onChecker")+server+
         Texts.getValue(".aborting"));
-       lista.Rows[numerWatku].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_BLAD, numerWatku);
+       ustawStatus(STATUS_BLAD, numerWatku);
        // This flag tells zapisDanych to stop processing the remaining top-level folders for this
        // terminal.
        bledy[numerWatku]=true;
@@ -843,7 +859,7 @@ namespace AlriNor
     }
     try
     {
-     lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_LACZENIE, index);
+     ustawStatus(STATUS_LACZENIE, index);
      zapiszLog(Texts.getValue("loggingTo")+dest);
      ftp[index].Connect(
       sprawdzarki[index].IP,
@@ -854,16 +870,16 @@ namespace AlriNor
     catch(Exception e)
     {
      zapiszLog(Texts.getValue("errorLoggingTo")+dest+" ("+e.Message+")");
-     lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_BLAD, index);
+     ustawStatus(STATUS_BLAD, index);
      return;
     }
     zapiszLog(Texts.getValue("loggedTo")+dest);
-    lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_UPLOAD, index);
-    ftp[index].ChangeDir("checker_ftp");
+    ustawStatus(STATUS_UPLOAD, index);
     try
     {
      try
      {
+      ftp[index].ChangeDir("checker_ftp");
       if(fileDozapisu)
       {
        var fi=new FileInfo(fileName);
@@ -874,6 +890,8 @@ namespace AlriNor
        if(d==-1)
        {
         zapiszLog(Texts.getValue("errorUplodingFileTo")+dest);
+        ustawStatus(STATUS_BLAD, index);
+        return;
        } else
        {
         zapiszLog(String.Format("{0} {1} {2} {3} {4}", Texts.getValue("uploaded"),
@@ -887,7 +905,7 @@ namespace AlriNor
        {
         if(przerwijOdczyt)
         {
-         lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_BLAD, index);
+         ustawStatus(STATUS_BLAD, index);
          return;
         }
         if(dozapisu[i])
@@ -906,7 +924,7 @@ namespace AlriNor
      {
 
       zapiszLog(Texts.getValue("ERROR")+e.Message+Texts.getValue("onChecker")+dest);
-      lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_BLAD, index);
+      ustawStatus(STATUS_BLAD, index);
       return;
      }
     }
@@ -922,7 +940,7 @@ namespace AlriNor
     // returned.
     zakonczone[index]=true;
    }
-   lista.Rows[index].Cells[KOLUMNA_STATUS].Value=statusSpr(STATUS_OK, index);
+   ustawStatus(STATUS_OK, index);
   }
 
   private void log_TextChanged(object sender, EventArgs e)

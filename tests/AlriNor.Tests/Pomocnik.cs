@@ -89,6 +89,8 @@ namespace AlriNor.Tests
 		/// <summary>Opens the main window as Program does and lets it load.</summary>
 		public static Form1 OtworzOkno(params string[] args)
 		{
+			// As under a debugger on Windows: a control touched from a worker thread throws.
+			Control.CheckForIllegalCrossThreadCalls=true;
 			var okno=new Form1(args.Length>0 ? args : new[] { "normal" });
 			okno.Show();
 			Application.DoEvents();
@@ -102,6 +104,10 @@ namespace AlriNor.Tests
 
 		public static string Status(Form1 okno, int wiersz)
 		{
+			// A worker sets its last status through the UI thread after it is marked finished.
+			foreach(var watek in Pole<Thread[]>(okno, "watki") ?? new Thread[0])
+				while(watek!=null&&watek.IsAlive)
+					Application.DoEvents();
 			return Lista(okno).Rows[wiersz].Cells[2].ToolTipText;
 		}
 

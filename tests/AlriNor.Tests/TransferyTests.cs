@@ -115,7 +115,10 @@ namespace AlriNor.Tests
 		{
 			UsunKatalogi();
 			for(int i=0; i<400; i++)
-				plik(Path.Combine(Katalog, "SKINS", "s"+i+".xml"), dane);
+			{
+				plik(Path.Combine(Katalog, "SKINS", "a", "s"+i+".xml"), dane);
+				plik(Path.Combine(Katalog, "SKINS", "b", "s"+i+".xml"), dane);
+			}
 			plik(Path.Combine(Katalog, "BASE_OFFLINE", "towary.txt"), dane);
 			using(var stub=new Stub())
 			{
@@ -150,7 +153,9 @@ namespace AlriNor.Tests
 					Assert.Equal(Texts.getValue("operationSuccess"), Status(okno, 0));
 					okno.Close();
 				});
-				Assert.InRange(Directory.GetFiles(Path.Combine(stub.Ftp, "SKINS")).Length, 1, 399);
+				Assert.InRange(Directory.GetFiles(Path.Combine(stub.Ftp, "SKINS"), "*", SearchOption.AllDirectories).Length, 1, 799);
+				// Stopped inside one subfolder, the other one is not made inside it.
+				Assert.All(Directory.GetDirectories(Path.Combine(stub.Ftp, "SKINS")), k => Assert.Empty(Directory.GetDirectories(k)));
 				Assert.True(File.Exists(Path.Combine(stub.Ftp, "BASE_OFFLINE", "towary.txt")));
 			}
 		}
@@ -172,9 +177,15 @@ namespace AlriNor.Tests
 						Assert.True(odp.Wykonane);
 					}
 					Assert.Equal(Texts.getValue("operationSuccess"), Status(okno, 0));
+					Assert.Equal(dane, File.ReadAllBytes(Path.Combine(stub.Ftp, "SPT5.BIN")));
+
+					// A checker without checker_ftp gets the error status; the program goes on.
+					Directory.Delete(stub.Ftp, true);
+					using(var odp=new Odpowiedzi().Gdy<Form>(f => WybierzPlik(Pole<OpenFileDialog>(okno, "ofd"), firmware)))
+						Kliknij(okno, "aktualizacjaFirmwareuToolStripMenuItem");
+					Assert.Equal(Texts.getValue("operationError"), Status(okno, 0));
 					okno.Close();
 				});
-				Assert.Equal(dane, File.ReadAllBytes(Path.Combine(stub.Ftp, "SPT5.BIN")));
 			}
 		}
 
