@@ -1109,6 +1109,7 @@ namespace AlriNor
     // missing value also gives "".
     var AppSubKey=Registry.CurrentUser.OpenSubKey(scRejestru, false);
     var s=(String) AppSubKey.GetValue(key);
+    AppSubKey.Close();
     if(s==null)
     {
      s="";
@@ -1128,6 +1129,7 @@ namespace AlriNor
    {
     AppSubKey=Registry.CurrentUser.OpenSubKey(scRejestru, true);
     AppSubKey.SetValue(key, value, RegistryValueKind.String);
+    AppSubKey.Close();
    }
    catch
    {
@@ -1135,6 +1137,7 @@ namespace AlriNor
     // write is repeated.
     AppSubKey=Registry.CurrentUser.CreateSubKey(scRejestru);
     AppSubKey.SetValue(key, value, RegistryValueKind.String);
+    AppSubKey.Close();
    }
   }
 
