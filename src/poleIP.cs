@@ -24,8 +24,11 @@ namespace AlriNor
 				e.SuppressKeyPress=true;
 				return;				
 			}
+		// Alt shortcuts and Ctrl+C pass; any other key with Shift or Ctrl would type, paste or cut
+		// free characters into the layout.
 		if(e.Alt || e.Control || e.Shift)
-			{return;}
+			{e.SuppressKeyPress=!e.Alt && !(e.Control && e.KeyCode==System.Windows.Forms.Keys.C);
+			return;}
  
   		if(e.KeyCode== System.Windows.Forms.Keys.Home)
   		{	 this.SelectionStart = 0; this.SelectionLength=0;
@@ -44,18 +47,18 @@ namespace AlriNor
 		if ((e.KeyCode== System.Windows.Forms.Keys.OemPeriod) || (e.KeyCode== System.Windows.Forms.Keys.Oemcomma) || 
 			(e.KeyCode== System.Windows.Forms.Keys.Decimal))
 		{	string [] ss=this.Text.Split(new char[]{'.'});
-			if (i<3)
+			if (i<=3)
 			{
 				this.Text=ss[0].Substring(0,i).PadLeft(3,'0')+"."+ss[1]+"."+ss[2]+"."+ss[3];
 				i=4;
 			}
-			else if (i<7)
+			else if (i<=7)
 			{
 				// The group is cut from the live text, not from ss, so only the digits left of the
 				// caret are kept and right-aligned.
 				this.Text=ss[0]+"."+this.Text.Substring(4,i-4).PadLeft(3,'0')+"."+ss[2]+"."+ss[3];i=8;
 			}
-			else if (i<11)
+			else if (i<=11)
 			{
 				this.Text=ss[0]+"."+ss[1]+"."+this.Text.Substring(8,i-8).PadLeft(3,'0')+"."+ss[3];i=12;
 			}
@@ -82,6 +85,9 @@ namespace AlriNor
 					r= ((ushort)e.KeyCode -48);
 					else
 						r=e.KeyValue;
+				// A caret put on a dot by the mouse writes into the next group's first digit.
+				if (ss[i]=='.')
+					i++;
 				var sb= new StringBuilder(this.Text); sb[i]=Convert.ToChar(r);
 				this.Text=sb.ToString();
 				}

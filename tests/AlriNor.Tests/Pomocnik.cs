@@ -58,11 +58,13 @@ namespace AlriNor.Tests
 				((Button) pole).PerformClick();
 		}
 
-		/// <summary>Raises a key event on a control, as the keyboard would.</summary>
-		public static void Klawisz(Control c, string zdarzenie, Keys klawisz)
+		/// <summary>Raises a key event on a control, as the keyboard would, and hands back its arguments.</summary>
+		public static KeyEventArgs Klawisz(Control c, string zdarzenie, Keys klawisz)
 		{
+			var argumenty=new KeyEventArgs(klawisz);
 			typeof(Control).GetMethod(zdarzenie, BindingFlags.NonPublic|BindingFlags.Instance)
-				.Invoke(c, new object[] { new KeyEventArgs(klawisz) });
+				.Invoke(c, new object[] { argumenty });
+			return argumenty;
 		}
 
 		public static void NaWatkuUI(Action akcja)

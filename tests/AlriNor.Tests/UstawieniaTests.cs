@@ -159,7 +159,7 @@ namespace AlriNor.Tests
 		public void Pole_IP_wypelnia_stale_miejsca_kropka_dopelnia_grupe_backspace_zeruje()
 		{
 			ZapiszListe();
-			string tekst=null;
+			string tekst=null, poKropkach=null;
 			wUstawieniach(() => new Odpowiedzi()
 				.Gdy<ustawienia>(u => Kliknij(u, "pDodaj"))
 				.Gdy<daneSprawdzarki>(d =>
@@ -168,10 +168,25 @@ namespace AlriNor.Tests
 					foreach(var k in new[] { Keys.D1, Keys.D9, Keys.D2, Keys.Back, Keys.OemPeriod, Keys.NumPad7, Keys.Decimal, Keys.D1 })
 						Klawisz(ip, "OnKeyDown", k);
 					tekst=ip.Text;
+					// Shift or Ctrl with a key would type or paste free characters.
+					Assert.True(Klawisz(ip, "OnKeyDown", Keys.Shift|Keys.D1).SuppressKeyPress);
+					Assert.True(Klawisz(ip, "OnKeyDown", Keys.Control|Keys.V).SuppressKeyPress);
+					// The caret on a dot, where a mouse can put it: a separator ends that group, a
+					// digit goes into the next group.
+					foreach(var miejsce in new[] { 3, 7, 11 })
+					{
+						ip.Select(miejsce, 0);
+						Klawisz(ip, "OnKeyDown", Keys.OemPeriod);
+						Assert.Equal(miejsce+1, ip.SelectionStart);
+					}
+					ip.Select(7, 0);
+					Klawisz(ip, "OnKeyDown", Keys.D5);
+					poKropkach=ip.Text;
 					Kliknij(d, "pAnuluj");
 				})
 				.Gdy<ustawienia>(u => Kliknij(u, "pAnuluj")));
 			Assert.Equal("019.007.100.000", tekst);
+			Assert.Equal("019.007.500.000", poKropkach);
 		}
 
 		[Fact]
