@@ -612,7 +612,14 @@ namespace AlriNor
                     sprawdzarki.Clear();
                 }
                 if ((sprawdzarki = wyszukaj(true)) == null)
+                {
+                    // A scan that could not start keeps the old list.
+                    sprawdzarki = staraLista;
+                    foreach (Form1.sprawdzarka s in sprawdzarki)
+                        listaSprawdzarek.Rows.Add(new object[] { s.IP, s.opis, statusSpr(STATUS_NIEZNANY), "", s.macAdres });
+                    pUstawienia.Visible = listaSprawdzarek.RowCount > 0;
                     return;
+                }
 
                 if (listaSprawdzarek.RowCount > 0)
                 {

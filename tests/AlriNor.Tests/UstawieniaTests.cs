@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using Xunit;
 using static AlriNor.Tests.Pomocnik;
@@ -206,11 +208,25 @@ namespace AlriNor.Tests
 		}
 
 		[Fact]
-		public void Wykrycie_bez_odpowiedzi_zglasza_brak_sprawdzarek()
+		public void Wykrycie_bez_odpowiedzi_zglasza_brak_sprawdzarek_a_bez_wolnego_portu_zostawia_liste()
 		{
 			ZapiszListe(Wiersz("SPR", "127.000.000.005", "AA", "a"));
 			using(new Stub())
 			{
+				// Every port the search may use is taken (Mono lets a port be shared unless it is exclusive).
+				var zajete=Enumerable.Range(1390, 100).Select(p =>
+				{
+					var z=new UdpClient(AddressFamily.InterNetwork) { ExclusiveAddressUse=true };
+					z.Client.Bind(new IPEndPoint(IPAddress.Any, p));
+					return z;
+				}).ToList();
+				wUstawieniach(() => new Odpowiedzi()
+					.Gdy<ustawienia>(u => Kliknij(u, "pWykryj"))
+					.Komunikat(Texts.getValue("connectionError"))
+					.Gdy<ustawienia>(u => gotowe(u), u => Kliknij(u, "pOK")));
+				zajete.ForEach(z => z.Close());
+				Assert.Equal("AA", plikListy().Single()[2]);
+
 				wUstawieniach(() => new Odpowiedzi()
 					.Gdy<ustawienia>(u => Kliknij(u, "pWykryj"))
 					.Komunikat(Texts.getValue("noPCFoundError"))
