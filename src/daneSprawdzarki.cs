@@ -87,7 +87,7 @@ namespace AlriNor
 				if (tb[0]!=sl[0] || int.Parse(tb[1])<16 || int.Parse(tb[1])>31)
 				{alert=true;}
 			}
-			if (sl[0]=="192" && sl[1]=="168" && tb[0]!=sl[0] && tb[1]!=sl[1])
+			if (sl[0]=="192" && sl[1]=="168" && (tb[0]!=sl[0] || tb[1]!=sl[1]))
 			{
 				alert=true;
 			}

@@ -90,11 +90,11 @@ namespace AlriNor
 		void pPobierz_Click(object sender, System.EventArgs e)
 		{
 			// The error is only reported; the field is still filled with the all-zero fallback.
-			if (bramaLokalna==null) ShowError(Texts.getValue("cannotGetGateWay"));
+			if (string.IsNullOrEmpty(bramaLokalna)) ShowError(Texts.getValue("cannotGetGateWay"));
 			tIPbramki.Text=popraw(bramaLokalna);
-			if (adresLokalny==null) ShowError(Texts.getValue("cannotGetAddress"));
+			if (string.IsNullOrEmpty(adresLokalny)) ShowError(Texts.getValue("cannotGetAddress"));
 			tIPserwera.Text=popraw(adresLokalny);
-			if (maskaLokalna==null) ShowError(Texts.getValue("cannotGetMask"));
+			if (string.IsNullOrEmpty(maskaLokalna)) ShowError(Texts.getValue("cannotGetMask"));
 			tMaska.Text=popraw(maskaLokalna);
 		}
 		/// <summary>
@@ -130,7 +130,7 @@ namespace AlriNor
 				if (tb[0]!=sl[0] || int.Parse(tb[1])<16 || int.Parse(tb[1])>31)
 				{x=0;return;}
 			}
-			if (sl[0]=="192" && sl[1]=="168" && tb[0]!=sl[0] && tb[1]!=sl[1])
+			if (sl[0]=="192" && sl[1]=="168" && (tb[0]!=sl[0] || tb[1]!=sl[1]))
 			{
 				x=0;return;
 			}
