@@ -11,8 +11,8 @@ namespace AlriNor
 {
  public partial class Form1 : Form
  {
-  private static string v = "1.12";
-  private static string d = "17/01/2014";
+  private static string numerWersji = "1.12";
+  private static string dataWersji = "17/01/2014";
   public static string wersja = "";
   public const char znakPodzialu = '\x0';
   private const string scRejestru = "SOFTWARE\\sprAlriNor";
@@ -49,7 +49,7 @@ namespace AlriNor
   private Thread[] watki;
   private bool[] zakonczone;
   private bool[] bledy;
-  private int rozmiarOkna;
+  private int polozeniePodzialu;
   private bool uruchamiajNormalnie;
   private volatile bool przerwijOdczyt;
 
@@ -66,13 +66,13 @@ namespace AlriNor
    // ADS, CONFIG and the others, plus the per-IP download folders, are relative paths. They are
    // resolved against this directory.
    Directory.SetCurrentDirectory(Application.StartupPath);
-   rozmiarOkna=splitContainer1.SplitterDistance;
+   polozeniePodzialu=splitContainer1.SplitterDistance;
    log.LanguageOption=RichTextBoxLanguageOptions.AutoKeyboard;
    odczytPliku();
    if(lista.RowCount>0)
    {
     lista.Select();
-    lista.Rows[0].Cells[1].Selected=true;
+    lista.Rows[0].Cells[KOLUMNA_IP].Selected=true;
    }
    // The first read uses the bare file name, which resolves against the startup folder set above.
    // After that the absolute path is kept, so later reloads do not depend on the current
@@ -730,13 +730,13 @@ namespace AlriNor
   /// </summary>
   private void uploadKatalogu(string server, string sciezka, int numerWatku)
   {
-   bool pliki=false;
+   bool tylkoWybranePliki=false;
    // Folders listed in katalogiSpecjalne are not recursed into. Only the files named in
    // plikiDozapisu are sent from them, compared in lower case, so BASE_OFFLINE sends towary.txt
    // alone.
    if(katalogiSpecjalne.IndexOf(sciezka)>=0)
    {
-    pliki=true;
+    tylkoWybranePliki=true;
    } else
    {
     var katalogi=Directory.GetDirectories(sciezka);
@@ -760,60 +760,56 @@ namespace AlriNor
      }
     }
    }
+   var pliki=Directory.GetFiles(sciezka);
+   foreach(var plik in pliki)
    {
-    var pliki2=Directory.GetFiles(sciezka);
-    foreach(var plik in pliki2)
+    try
     {
-     try
+     if(tylkoWybranePliki)
      {
-      if(pliki)
+      String nazwaPliku=plik;
+      if(nazwaPliku.LastIndexOf(Path.DirectorySeparatorChar)>0)
       {
-       String nazwakat=plik;
-       if(nazwakat.LastIndexOf(Path.DirectorySeparatorChar)>0)
-       {
-        nazwakat=nazwakat.Substring(nazwakat.LastIndexOf(Path.DirectorySeparatorChar)+1).ToLower();
-       }
-       if(plikiDozapisu.IndexOf(nazwakat)<0)
-       {
-        continue;
-       }
+       nazwaPliku=nazwaPliku.Substring(nazwaPliku.LastIndexOf(Path.DirectorySeparatorChar)+1).ToLower();
       }
-      var fi=new FileInfo(plik);
-      zapiszLog(Texts.getValue("writing")+Path.GetFileName(plik)+
-       Texts.getValue("onChecker")+server+
-       " ("+fi.Length+" "+wyraz(fi.Length)+")");
-      // -1 is the failure value from uploadPliku. A real transfer returns 0 or more.
-      var d=uploadPliku(plik, numerWatku, fi.Length);
-      if(d==-1)
+      if(plikiDozapisu.IndexOf(nazwaPliku)<0)
       {
-       zapiszLog(Texts.getValue("errorWritingFile")+plik+Texts.getValue("onChecker")+server+
-        Texts.getValue(".aborting"));
-       ustawStatus(STATUS_BLAD, numerWatku);
-       // This flag tells zapisDanych to stop processing the remaining top-level folders for this
-       // terminal.
-       bledy[numerWatku]=true;
-       return;
-      }
-      zapiszLog(String.Format("{0} {1} {2} {3} {4}", Texts.getValue("uploaded"),
-       d, wyraz(d), Texts.getValue("onChecker"), server));
-      if(przerwijOdczyt)
-      {
-       return;
+       continue;
       }
      }
-     catch(Exception e)
+     var fi=new FileInfo(plik);
+     zapiszLog(Texts.getValue("writing")+Path.GetFileName(plik)+
+      Texts.getValue("onChecker")+server+
+      " ("+fi.Length+" "+wyraz(fi.Length)+")");
+     // -1 is the failure value from uploadPliku. A real transfer returns 0 or more.
+     var wyslane=uploadPliku(plik, numerWatku, fi.Length);
+     if(wyslane==-1)
      {
-      zapiszLog(Texts.getValue("ERROR")+e.Message+Texts.getValue("onChecker")+server);
+      zapiszLog(Texts.getValue("errorWritingFile")+plik+Texts.getValue("onChecker")+server+
+       Texts.getValue(".aborting"));
+      ustawStatus(STATUS_BLAD, numerWatku);
+      // This flag tells zapisDanych to stop processing the remaining top-level folders for this
+      // terminal.
+      bledy[numerWatku]=true;
+      return;
+     }
+     zapiszLog(String.Format("{0} {1} {2} {3} {4}", Texts.getValue("uploaded"),
+      wyslane, wyraz(wyslane), Texts.getValue("onChecker"), server));
+     if(przerwijOdczyt)
+     {
+      return;
      }
     }
-    // This pairs with the ChangeDir(nazwa) in stworzKatalog, bringing the remote side back to the
-    // parent folder.
-    ftp[numerWatku].ChangeDir("..");
+    catch(Exception e)
     {
-     String dir=ftp[numerWatku].GetWorkingDirectory();
-     zapiszLog(Texts.getValue("changingFolder")+dir+Texts.getValue("onChecker")+server);
+     zapiszLog(Texts.getValue("ERROR")+e.Message+Texts.getValue("onChecker")+server);
     }
    }
+   // This pairs with the ChangeDir(nazwa) in stworzKatalog, bringing the remote side back to the
+   // parent folder.
+   ftp[numerWatku].ChangeDir("..");
+   String dir=ftp[numerWatku].GetWorkingDirectory();
+   zapiszLog(Texts.getValue("changingFolder")+dir+Texts.getValue("onChecker")+server);
   }
 
   /// <summary>
@@ -886,8 +882,8 @@ namespace AlriNor
        zapiszLog(Texts.getValue("writing")+Path.GetFileName(fileName)+
         Texts.getValue("onChecker")+dest+
         " ("+fi.Length+" "+wyraz(fi.Length)+")");
-       var d=uploadPliku(fileName, index, fi.Length);
-       if(d==-1)
+       var wyslane=uploadPliku(fileName, index, fi.Length);
+       if(wyslane==-1)
        {
         zapiszLog(Texts.getValue("errorUplodingFileTo")+dest);
         ustawStatus(STATUS_BLAD, index);
@@ -895,7 +891,7 @@ namespace AlriNor
        } else
        {
         zapiszLog(String.Format("{0} {1} {2} {3} {4}", Texts.getValue("uploaded"),
-         d, wyraz(d), Texts.getValue("onChecker"), dest));
+         wyslane, wyraz(wyslane), Texts.getValue("onChecker"), dest));
        }
       } else
       {
@@ -1043,7 +1039,7 @@ namespace AlriNor
    }
    // The version text is rebuilt on each language change because it includes the localized word
    // "from".
-   Form1.wersja=Form1.v+Texts.getValue("from")+Form1.d;
+   wersja=numerWersji+Texts.getValue("from")+dataWersji;
    Text=Texts.getValue("title");
    cPanelInfo.Text=Texts.getValue("infoPanelVisible");
    pPobierz.Text=Texts.getValue("downloadStatsButton");
@@ -1183,7 +1179,7 @@ namespace AlriNor
    {
     lista.Rows[i].Cells[KOLUMNA_SYNCHRONIZACJA].Value=true;
    }
-   lista.CurrentCell=lista.CurrentRow.Cells[1];
+   lista.CurrentCell=lista.CurrentRow.Cells[KOLUMNA_IP];
   }
 
   private void pOdznacz_Click(object sender, EventArgs e)
@@ -1192,7 +1188,7 @@ namespace AlriNor
    {
     lista.Rows[i].Cells[KOLUMNA_SYNCHRONIZACJA].Value=false;
    }
-   lista.CurrentCell=lista.CurrentRow.Cells[1];
+   lista.CurrentCell=lista.CurrentRow.Cells[KOLUMNA_IP];
   }
 
   private void pPobierz_EnabledChanged(object sender, EventArgs e)
@@ -1217,14 +1213,14 @@ namespace AlriNor
     // While the panel is hidden, the splitter position is kept as a percentage of the container
     // height. For example, 206 of 412 gives 50, which becomes 300 when restored in a
     // 600-pixel-high container.
-    rozmiarOkna=splitContainer1.SplitterDistance*100/splitContainer1.Size.Height;
+    polozeniePodzialu=splitContainer1.SplitterDistance*100/splitContainer1.Size.Height;
     // Pushing the splitter to the full height collapses the log panel. Panel2MinSize is 0 so this
     // is allowed.
     splitContainer1.SplitterDistance=splitContainer1.Size.Height;
     splitContainer1.IsSplitterFixed=true;
    } else
    {
-    splitContainer1.SplitterDistance=rozmiarOkna*splitContainer1.Size.Height/100;
+    splitContainer1.SplitterDistance=polozeniePodzialu*splitContainer1.Size.Height/100;
     splitContainer1.IsSplitterFixed=false;
     fixLog();
    }
@@ -1235,7 +1231,7 @@ namespace AlriNor
    if(lista.RowCount>0&&e.KeyCode==Keys.Space)
    {
     // Space toggles the tick box in the synchronization column of the current row.
-    lista.CurrentRow.Cells[4].Value=!(bool) lista.CurrentRow.Cells[4].Value;
+    lista.CurrentRow.Cells[KOLUMNA_SYNCHRONIZACJA].Value=!(bool) lista.CurrentRow.Cells[KOLUMNA_SYNCHRONIZACJA].Value;
    }
   }
 
