@@ -61,33 +61,33 @@ namespace AlriNor
 		void pDodaj_Click(object sender, System.EventArgs e)
 		{
 			bool alert=false;
-			string[] sl=adresLokalny.Split(new char[]{'.'});
-			string[] tb=tIP.Text.Split(new char[]{'.'});
+			string[] grupyLokalne=adresLokalny.Split(new char[]{'.'});
+			string[] grupyIP=tIP.Text.Split(new char[]{'.'});
 			// int.Parse assumes the fixed poleIP layout of four numeric groups, and a group of up
 			// to three digits can be at most 999, so values above 255 are rejected here.
-			int tib=int.Parse(tb[0]);
-			foreach(string s in tb)
+			int pierwszaGrupa=int.Parse(grupyIP[0]);
+			foreach(string s in grupyIP)
 			if (int.Parse(s)>255) 
 			{   ShowError(Texts.getValue("wrongValue")+s);
 				tIP.Focus();return;
 			}
-			if (tib==0) 
+			if (pierwszaGrupa==0) 
 				{ShowError(Texts.getValue("wrongAddress"));tIP.Focus();return;}
 			// A first octet of 240 or more has all four high bits set (class E), e.g. 250 & 240 =
 			// 240; this must come before the class D test, which these values also pass.
-			if ((tib & 240)==240)
+			if ((pierwszaGrupa & 240)==240)
 			{ShowError(Texts.getValue("eClassIP"));tIP.Focus();return;}
-			if ((tib & 224)==224)
+			if ((pierwszaGrupa & 224)==224)
 			{ShowError(Texts.getValue("dClassIP"));tIP.Focus();return;}
 			// The checker groups are zero-padded ("010"), so the 10.x range is compared as a number.
-			if (sl[0]=="10" && tib!=10)
+			if (grupyLokalne[0]=="10" && pierwszaGrupa!=10)
 			{alert=true;}
-			if (sl[0]=="172")
+			if (grupyLokalne[0]=="172")
 			{
-				if (tb[0]!=sl[0] || int.Parse(tb[1])<16 || int.Parse(tb[1])>31)
+				if (grupyIP[0]!=grupyLokalne[0] || int.Parse(grupyIP[1])<16 || int.Parse(grupyIP[1])>31)
 				{alert=true;}
 			}
-			if (sl[0]=="192" && sl[1]=="168" && (tb[0]!=sl[0] || tb[1]!=sl[1]))
+			if (grupyLokalne[0]=="192" && grupyLokalne[1]=="168" && (grupyIP[0]!=grupyLokalne[0] || grupyIP[1]!=grupyLokalne[1]))
 			{
 				alert=true;
 			}

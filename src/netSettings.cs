@@ -103,34 +103,34 @@ namespace AlriNor
 		/// </summary>
 		void checkIP(string ip, out int x)
 		{
-			// Relies on adresLokalny having been filled by the constructor; when it is empty, sl
-			// has a single element.
-			string[] sl=adresLokalny.Split(new char[]{'.'});
-			string[] tb=ip.Split(new char[]{'.'});
-			int tib=int.Parse(tb[0]);
-			if (tib==0) 
+			// Relies on adresLokalny having been filled by the constructor; when it is empty,
+			// grupyLokalne has a single element.
+			string[] grupyLokalne=adresLokalny.Split(new char[]{'.'});
+			string[] grupyIP=ip.Split(new char[]{'.'});
+			int pierwszaGrupa=int.Parse(grupyIP[0]);
+			if (pierwszaGrupa==0) 
 				{ShowError(Texts.getValue("wrongAddress"));x=-1;return;}
 			// The class E test must come before class D, because any octet of 240 or more also
 			// satisfies the 224 mask.
-			if ((tib & 240)==240)
+			if ((pierwszaGrupa & 240)==240)
 			{ShowError(Texts.getValue("eClassIP"));x=-1;return;}
-			if ((tib & 224)==224)
+			if ((pierwszaGrupa & 224)==224)
 			{ShowError(Texts.getValue("dClassIP"));x=-1;return;}
 			// The octet range is checked only after the class tests, so a first octet above 255
 			// may be reported as class E rather than as a wrong value.
-			foreach(string s in tb)
+			foreach(string s in grupyIP)
 			if (int.Parse(s)>255) 
 			{   ShowError(Texts.getValue("wrongValue")+s);
 				x=-1;return;
 			}
-			if (sl[0]=="10" && tib!=10)
+			if (grupyLokalne[0]=="10" && pierwszaGrupa!=10)
 			{x=0;return;}
-			if (sl[0]=="172")
+			if (grupyLokalne[0]=="172")
 			{
-				if (tb[0]!=sl[0] || int.Parse(tb[1])<16 || int.Parse(tb[1])>31)
+				if (grupyIP[0]!=grupyLokalne[0] || int.Parse(grupyIP[1])<16 || int.Parse(grupyIP[1])>31)
 				{x=0;return;}
 			}
-			if (sl[0]=="192" && sl[1]=="168" && (tb[0]!=sl[0] || tb[1]!=sl[1]))
+			if (grupyLokalne[0]=="192" && grupyLokalne[1]=="168" && (grupyIP[0]!=grupyLokalne[0] || grupyIP[1]!=grupyLokalne[1]))
 			{
 				x=0;return;
 			}
