@@ -458,8 +458,7 @@ namespace AlriNor
             try
             {
                 this.trwaWykrywanie = true;
-                string napis = "L?T";
-                byte[] dataL = System.Text.Encoding.ASCII.GetBytes(napis);
+                byte[] dataL = System.Text.Encoding.ASCII.GetBytes("L?T");
                 int i = 0;
                 // Tries local ports from the current value of port upward. port is a field, so a
                 // later call starts from the last port that worked. It gives up once port reaches
@@ -489,7 +488,7 @@ namespace AlriNor
                     ShowError(Texts.getValue("noFreePortError"));
                     return null;
                 }
-                IPEndPoint ie = new IPEndPoint(new IPAddress(new byte[] { 255, 255, 255, 255 }), B_PORT);
+                IPEndPoint ie = new IPEndPoint(IPAddress.Broadcast, B_PORT);
                 bool petla = true;
                 int j = 0;
                 // Listens on the same local port the request was sent from. Binding can fail
@@ -739,8 +738,7 @@ namespace AlriNor
             string napis = "IP" + sprawdzarki[nrSprawdzarki].macAdres + "/" + neti.ipSprawdzarki + "/" + neti.maskaPodsieci
                + "/" + neti.ipBramki + "/" + neti.ipserwera + "/" + sprawdzarki[nrSprawdzarki].portUDP;
             byte[] data = System.Text.Encoding.ASCII.GetBytes(napis);
-            // Unlike wyszukaj, this always starts the port search from P_NUMER_PORTU. 1490 below
-            // is P_NUMER_PORTU + ILOSC_PROB.
+            // Unlike wyszukaj, this always starts the port search from P_NUMER_PORTU.
             port = P_NUMER_PORTU;
             for (int i = 0; i < ILOSC_PROB; i++)
             {
@@ -757,7 +755,7 @@ namespace AlriNor
                     port++;
                 }
             }
-            if (port >= 1490)
+            if (port >= P_NUMER_PORTU + ILOSC_PROB)
             {
                 ShowError(Texts.getValue("noFreePortError"));
                 return;
@@ -778,9 +776,8 @@ namespace AlriNor
                 osc.Connect(B_ADRES, B_PORT);
                 osc.Send(data, data.Length);
                 osc.Close();
-                IPEndPoint ie = new IPEndPoint(new IPAddress(new byte[] { 255, 255, 255, 255 }), B_PORT);
+                IPEndPoint ie = new IPEndPoint(IPAddress.Broadcast, B_PORT);
                 udp = new UdpClient(port);
-                List<Form1.sprawdzarka> znalezione = new List<Form1.sprawdzarka>();
                 progress.Visible = true;
                 // Waits at most about 100 × 50 ms = 5 s for a matching reply.
                 for (int i = 0; i < ILOSC_PROB; i++)
@@ -866,18 +863,16 @@ namespace AlriNor
             {
                 if (dane.adresIP != "") //coś się stało, a nie kliknięto Anuluj
                 {
-                    Form1.sprawdzarka sprawdzarka;
-                    sprawdzarka = new Form1.sprawdzarka();
+                    Form1.sprawdzarka sprawdzarka = new Form1.sprawdzarka();
                     sprawdzarka.IP = dane.adresIP;
                     sprawdzarka.opis = dane.opis;
 
                     this.Text += "( " + Texts.getValue("wait...") + ")";
                     List<Form1.sprawdzarka> matchFound = new List<Form1.sprawdzarka>();
-                    List<Form1.sprawdzarka> powtorka = new List<Form1.sprawdzarka>();
-                    powtorka = wyszukaj(false);
-                    if (powtorka == null)
+                    List<Form1.sprawdzarka> znalezione = wyszukaj(false);
+                    if (znalezione == null)
                         return;
-                    foreach (Form1.sprawdzarka p in powtorka)
+                    foreach (Form1.sprawdzarka p in znalezione)
                     {
                         if (p.IP == sprawdzarka.IP)
                             matchFound.Add(p);
@@ -940,14 +935,14 @@ namespace AlriNor
         {
             if (Texts.language == Texts.polish)
             {
-                byte xx = (byte)(x % 100);
-                if (xx >= 5 && xx <= 19)
+                byte mod = (byte)(x % 100);
+                if (mod >= 5 && mod <= 19)
                 {
                     return " sprawdzarek";
                 }
-                xx = (byte)(x % 10);
+                mod = (byte)(x % 10);
                 string S = " sprawdzar";
-                switch (xx)
+                switch (mod)
                 {
                     case 2:        //Sprawdzarki
                     case 3:
