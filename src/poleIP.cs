@@ -124,8 +124,7 @@ namespace AlriNor
 						else i--;
 						// Backspace never shortens the text; the digit before the caret becomes
 						// '0', keeping the fixed layout.
-						var sb= new StringBuilder(this.Text.Substring(0,i)+'0'+this.Text.Substring(i+1));
-						this.Text=sb.ToString();
+						this.Text=this.Text.Substring(0,i)+'0'+this.Text.Substring(i+1);
 						this.Select(i, 0);
 					}
 				e.SuppressKeyPress = true; 
